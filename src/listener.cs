@@ -30,6 +30,7 @@ namespace VoiceLib
 		{	
 			// English Language must be installed in your PC 
 			_recognizer = new SpeechRecognitionEngine();
+			_recognizer.Dispose();
 			// Listen for English
 			_recognizer = new SpeechRecognitionEngine(new CultureInfo("en-US"));
 
@@ -42,7 +43,7 @@ namespace VoiceLib
 
 		public bool listenToYesNo(string yes, string no, int second = 10)
 		{
-			bool result = true;
+			bool result = false;
 			try
 			{
 				_recognizer.UnloadAllGrammars();
@@ -54,18 +55,15 @@ namespace VoiceLib
 				var grammar = _recognizer.Recognize(new TimeSpan(0, 0, second));
 				if (grammar != null)
 				{
-					foreach (RecognizedWordUnit r in grammar.Words)
+					// The result's text is the whole phrase of the grammar that matched, so it
+					// equals yes or no even where they hold several words.
+					if (grammar.Text == yes)
 					{
-						// Both grammars are single phrases, so the first word that equals one of
-						// them decides the answer.
-						if (r.Text == yes)
-						{
-							return true;
-						}
-						else if(r.Text == no)
-						{
-							return false;
-						}
+						return true;
+					}
+					else if(grammar.Text == no)
+					{
+						return false;
 					}
 				}
 			}
@@ -76,8 +74,8 @@ namespace VoiceLib
 			}
 
 
-			// Still true here, so a timeout or an unmatched word counts as the yes answer, while
-			// an exception counts as no.
+			// Still false here, so a timeout or an unmatched word counts as no, as an exception
+			// does.
 			return result;
 		}
 

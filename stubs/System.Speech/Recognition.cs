@@ -53,7 +53,7 @@ namespace System.Speech.Recognition
         public RecognitionResult Result { get; internal set; }
     }
 
-    public class SpeechRecognitionEngine
+    public class SpeechRecognitionEngine : IDisposable
     {
         // Standard input has one reader: a line still awaited when a call timed out is the
         // one that the next call waits for.
@@ -113,6 +113,12 @@ namespace System.Speech.Recognition
 
         public void RecognizeAsyncStop()
         {
+        }
+
+        // Standard input stays open for the other engines; only the grammars go.
+        public void Dispose()
+        {
+            m_grammars.Clear();
         }
     }
 }

@@ -8,13 +8,14 @@ namespace VoiceLib.Tests
     public class ListenerTests
     {
         [Theory]
-        [InlineData("yes\n", true)]
-        [InlineData("no\n", false)]
-        [InlineData("maybe\n", true)]
-        public void ListenToYesNoAnswersByTheLineHeard(string typed, bool expected)
+        [InlineData("yes", "no", "yes\n", true)]
+        [InlineData("yes", "no", "no\n", false)]
+        [InlineData("yes", "no", "maybe\n", false)]
+        [InlineData("yes please", "no thanks", "yes please\n", true)]
+        public void ListenToYesNoAnswersByTheLineHeard(string yes, string no, string typed, bool expected)
         {
             Console.SetIn(new StringReader(typed));
-            Assert.Equal(expected, Listener.GetInstance().listenToYesNo("yes", "no", 2));
+            Assert.Equal(expected, Listener.GetInstance().listenToYesNo(yes, no, 2));
         }
     }
 }
