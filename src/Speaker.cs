@@ -52,7 +52,7 @@ namespace VoiceLib
                 m_instance = new Speaker();
                 // The handler is attached once, when the instance is first created, so completion
                 // of every later SpeakAsync call sets the state.
-                m_instance.m_speech.SpeakCompleted += speakCompleted; ;
+                m_instance.m_speech.SpeakCompleted += speakCompleted;
                 mState = SpeakingState.Start;
             }
 
