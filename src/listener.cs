@@ -52,16 +52,16 @@ namespace VoiceLib
 
 				// Blocks for up to the given number of seconds and returns null when nothing
 				// matched in that time.
-				var grammar = _recognizer.Recognize(new TimeSpan(0, 0, second));
-				if (grammar != null)
+				var recognized = _recognizer.Recognize(new TimeSpan(0, 0, second));
+				if (recognized != null)
 				{
 					// The result's text is the whole phrase of the grammar that matched, so it
 					// equals yes or no even where they hold several words.
-					if (grammar.Text == yes)
+					if (recognized.Text == yes)
 					{
 						return true;
 					}
-					else if(grammar.Text == no)
+					else if(recognized.Text == no)
 					{
 						return false;
 					}
